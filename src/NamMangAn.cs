@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it has no behaviour of its own.
+/// </summary>
+public class NamMangAn : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

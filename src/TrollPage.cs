@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class TrollPage : BasePage {
+	public const string MaxOtherPlayed = "maxTrollPlayed";
+
+	public RectTransform Title;
+	public Transform PannelContain;
+    public override void ShowPage()
+    {
+		Title.anchoredPosition = new Vector2(Title.anchoredPosition.x, 100);
+		LeanTween.moveY (Title, -108, 0.3f);
+        base.ShowPage();
+    }
+
+	void Start()
+	{
+
+	}
+
+	public void UpdateMaxLevelPlayed(int level)
+	{
+
+		// Saved max only grows; child level-1 of PannelContain must exist for the level.
+		if (level > PlayerPrefs.GetInt (MaxOtherPlayed, 1)) {
+			PlayerPrefs.SetInt (MaxOtherPlayed, level);
+			PannelContain.GetChild (level - 1).GetComponent<TrollItem>().Init(level, true);
+		}
+	}
+}
