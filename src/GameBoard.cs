@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameBoard : MonoBehaviour {
+    public void SetGameover() {
+        gameObject.SetActive(true);
+    }
+}
