@@ -310,7 +310,7 @@ public static class Shell
         var type = v.GetType();
         if (type.IsPrimitive || type.IsEnum)
             return System.Convert.ToString(v, Inv);
-        if (type.IsSerializable && type.Namespace == null && !type.IsValueType)
+        if (Attribute.IsDefined(type, typeof(SerializableAttribute)) && type.Namespace == null && !type.IsValueType)
             return "{" + string.Join(", ", type.GetFields(BindingFlags.Public | BindingFlags.Instance).Select(f => f.Name + "=" + Format(f.GetValue(v)))) + "}";
         var text = v.ToString();
         return text == type.FullName ? type.Name : text;
