@@ -181,6 +181,8 @@ public static class SceneBuilder
         UI("Facebook", home, typeof(Image), typeof(Button), typeof(ButtonFacebook));
         var setting = Button("Setting", home);
         Button("Play", home).onClick.AddListener(() => PageManager.Instance.ShowPage("ModernPage", true));
+        Button("Troll", home).onClick.AddListener(() => PageManager.Instance.ShowPage("TrollPage", true));
+        Button("Stage", home).onClick.AddListener(() => PageManager.Instance.ShowPage("StagePage", true));
 
         // SettingPage: the board with its close button and the two sound switches
         var settingPage = UI("SettingPage", canvas, typeof(BasePage)).transform;
@@ -235,7 +237,7 @@ public static class SceneBuilder
         // GamePage: counters, timer, pause button and board, game board
         var game = UI("GamePage", canvas, typeof(BasePage)).transform;
         gc.ScoreView = Text("Score", game, "0");
-        gc.LifeView = Text("Life", game);
+        gc.LifeView = Text("Life", game, gc.Life.ToString());
         gc.CoinView = Text("Coin", game, "0");
         var time = UI("Time", game, typeof(Text), typeof(TimeCountDown));
         time.GetComponent<TimeCountDown>().TimeView = time.GetComponent<Text>();

@@ -60,6 +60,11 @@ public static class Shell
             case "send":
                 if (!TakePath(a, ref i, 1, out go))
                     return;
+                if (!go.activeInHierarchy)
+                {
+                    Console.WriteLine("send: " + Path(go) + " is not shown");
+                    return;
+                }
                 Send(go, a[i], i + 1 < a.Count ? string.Join(" ", a.Skip(i + 1)) : null);
                 return;
             case "hit":
@@ -210,6 +215,11 @@ public static class Shell
         if (ca == null || cb == null)
         {
             Console.WriteLine(message + ": " + Path(ca == null ? a : b) + " has no Collider2D");
+            return;
+        }
+        if (!ca.enabled || !cb.enabled)
+        {
+            Console.WriteLine(message + ": the collider of " + Path((!ca.enabled ? ca : cb).gameObject) + " is disabled");
             return;
         }
         a.SendMessage(message, wrap(cb));

@@ -17,7 +17,7 @@ public class GameController : Singleton<GameController> {
     public int CurLevel = 1;
     public int CurState = 1;
     /// <summary>
-    /// True when the map was loaded through a pipe: MapVao names it.
+    /// Set by a pipe for the next CreateMap, which loads MapVao and clears it.
     /// </summary>
     public bool ChuiVao;
     public string MapVao;
@@ -78,6 +78,7 @@ public class GameController : Singleton<GameController> {
     /// coming back through a pipe, the player stands at the exit pipe of the map just left.
     /// </summary>
     public void CreateMap() {
+        PageManager.Instance.ShowPage("GamePage", true);
         string mapLeft = _curMap;
         _curMap = ChuiVao ? MapVao : string.Format("level{0}_{1}", CurState, CurLevel);
         GameData.Instance.Mode = 1;
@@ -90,6 +91,7 @@ public class GameController : Singleton<GameController> {
                     break;
                 }
             }
+            ChuiVao = false;
         }
         Player.gameObject.SetActive(true);
         Player.isPlaying = true;

@@ -82,6 +82,9 @@ public class Player : MonoBehaviour {
         }
         Mushroom mushroom = Part<Mushroom>(other);
         if (mushroom != null) {
+            // Only the pickup trigger eats it, never the solid body.
+            if (!other.isTrigger)
+                return;
             if (mushroom.Type == 3)
                 Hurt();
             else

@@ -14,7 +14,10 @@ public class TrollPage : BasePage {
 
 	void Start()
 	{
-
+		int maxPlayed = PlayerPrefs.GetInt (MaxOtherPlayed, 1);
+		for (int i = 0, iMax = PannelContain.childCount; i < iMax; i++) {
+			PannelContain.GetChild (i).GetComponent<TrollItem> ().Init (i + 1, i < maxPlayed);
+		}
 	}
 
 	public void UpdateMaxLevelPlayed(int level)

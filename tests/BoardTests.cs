@@ -171,29 +171,34 @@ public class BoardTests
     }
 
     [Fact]
-    public void TrollLevelsOpenOnlyUpwardAndPageTitlesSlideIn()
+    public void TrollLevelsOpenOnlyUpwardARestartKeepsThemAndPageTitlesSlideIn()
     {
         Game.Start();
-        var troll = GameController.Instance.TrollPage;
-        troll.UpdateMaxLevelPlayed(3);
-        Assert.Equal(3, PlayerPrefs.GetInt("maxTrollPlayed", 1));
-        var item = Game.Find<TrollItem>("Canvas/TrollPage/PannelContain/Level 3");
-        Assert.Equal("UnLockLevelTrollImg", item.GetComponent<Image>().sprite.name);
-        Assert.Equal("Level 3", item.name);
-        Assert.Equal(1, item.LevelInfor.IsOpen);
-
-        troll.UpdateMaxLevelPlayed(2);
-        Assert.Equal(3, PlayerPrefs.GetInt("maxTrollPlayed", 1));
-        Assert.Null(Game.Find<Image>("Canvas/TrollPage/PannelContain/Level 2").sprite);
-
-        foreach (var page in new[] { "StagePage", "TrollPage" })
+        const string Items = "Canvas/TrollPage/PannelContain/Level ";
+        foreach (var page in new[] { "Stage", "Troll" })
         {
-            Assert.True(PageManager.Instance.ShowPage(page, false));
-            var title = (RectTransform)Game.Find("Canvas/" + page + "/Title").transform;
+            Game.Run("click Canvas/HomePage/" + page);
+            var title = (RectTransform)Game.Find("Canvas/" + page + "Page/Title").transform;
             Assert.Equal(100f, title.anchoredPosition.y);
             Engine.RunFrames(20);
             Assert.Equal(-108f, title.anchoredPosition.y, 3);
+            if (page == "Stage")
+                PageManager.Instance.ButtonBackClick();
         }
+        Assert.Equal(1, Game.Find<TrollItem>(Items + "1").LevelInfor.IsOpen);
+        Assert.Equal("LockLevelTrollImg", Game.Find<Image>(Items + "2").sprite.name);
+
+        Game.Run("send Canvas/TrollPage UpdateMaxLevelPlayed 3", "send Canvas/TrollPage UpdateMaxLevelPlayed 2");
+        Assert.Equal(3, PlayerPrefs.GetInt("maxTrollPlayed", 1));
+        var item = Game.Find<TrollItem>(Items + "3");
+        Assert.Equal("UnLockLevelTrollImg", item.GetComponent<Image>().sprite.name);
+        Assert.Equal(1, item.LevelInfor.IsOpen);
+        Assert.Equal("LockLevelTrollImg", Game.Find<Image>(Items + "2").sprite.name);
+
+        SceneBuilder.Build();
+        Game.Run("frames 1", "click Canvas/HomePage/Troll", "frames 1");
+        Assert.Equal(1, Game.Find<TrollItem>(Items + "3").LevelInfor.IsOpen);
+        Assert.Equal(0, Game.Find<TrollItem>(Items + "4").LevelInfor.IsOpen);
     }
 
     [Fact]
@@ -222,18 +227,19 @@ public class BoardTests
     public void PageManagerRefusesWithoutHistoryUnknownOrCurrentPage()
     {
         Game.Start();
+        var pages = PageManager.Instance;
+        Assert.True(pages.ShowPage("GamePage", false));
         Game.Run("send GameController CreateMap", "frames 1");
         var children = Game.Find("GameController/GameData").transform.childCount;
         Assert.True(children > 0);
-        var pages = PageManager.Instance;
         Assert.False(pages.ShowPage("NoSuchPage", true));
-        Assert.False(pages.ShowPage("HomePage", true));
+        Assert.False(pages.ShowPage("GamePage", true));
         Assert.False(pages.ButtonBackClick());
-        Assert.True(Game.Find("Canvas/HomePage").activeSelf);
+        Assert.True(Game.Find("Canvas/GamePage").activeSelf);
 
         Game.Find<BoardPause>("Canvas/GamePage/Pause").ButtonHome();
         Assert.Equal(children, Game.Find("GameController/GameData").transform.childCount);
         Assert.True(Game.Find("Player").activeSelf);
-        Assert.True(Game.Find("Canvas/HomePage").activeSelf);
+        Assert.True(Game.Find("Canvas/GamePage").activeSelf);
     }
 }

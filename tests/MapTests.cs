@@ -111,6 +111,9 @@ public class MapTests
     {
         Game.Start();
         Assert.Equal("", Game.Run("send GameController CreateMap", "frames 1"));
+        Assert.False(Game.Find("Canvas/HomePage").activeSelf);
+        Assert.True(Game.Find("Canvas/GamePage").activeSelf);
+        Assert.Equal("3", GameController.Instance.LifeView.text);
         var names = Names();
         foreach (var n in new[] { "GroundImg", "Coin", "Brick", "CoinSecret", "Mushroom", "Sao", "TienAn", "NamMangAnGach", "NamToAnGach",
             "HiddenBox_Mushroom", "HiddenBox_Coin", "HiddenBox_Sao", "Loxo", "Gun", "MLimit", "BarUpDown", "Fire1", "EnemyBullet2",
@@ -140,6 +143,10 @@ public class MapTests
         Game.Run("enter Player GameController/GameData/ChuiOng", "frames 1");
         Assert.Equal(24, GameData.Instance.Width);
         Near(GameData.Instance.OngRas.Single(o => o.Map == "level1_1_1").transform.position, PlayerAt);
+
+        Game.Run("click Canvas/GamePage/PauseButton", "click Canvas/GamePage/Pause/Home", "send GameController CreateMap", "frames 1");
+        Assert.Equal(24, GameData.Instance.Width);
+        Assert.True(Game.Find("GameController/GameData/ChuiOng#1/Label").activeSelf);
     }
 
     [Fact]

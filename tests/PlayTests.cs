@@ -92,19 +92,22 @@ public class PlayTests
         Fr(15);
         Assert.True(Pos(m).y > y + 0.2f);
         Assert.Equal(0, body.velocity.x);
+        Assert.Contains("disabled", Game.Run("enter Player " + m + "/Trigger"));
+        R("hit Player " + m);
+        Assert.True(P.IsChild);
         Fr(16);
         Assert.Equal(2, body.velocity.x);
         Assert.Equal(1, body.gravityScale);
         R("enter " + m + " " + D + "polygon", "frames 1");
         Assert.Equal(-2, body.velocity.x);
-        R("enter Player " + m);
+        R("enter Player " + m + "/Trigger");
         Assert.False(P.IsChild);
         Assert.False(body.gameObject.activeSelf);
 
         Hit(D + "NamToAnGach");
         Fr(31);
         Assert.Equal(3, F(m).GetComponent<Mushroom>().Type);
-        R("enter Player " + m);
+        R("enter Player " + m + "/Trigger");
         Assert.True(P.IsChild);
 
         var coin = F(D + "Coin");
