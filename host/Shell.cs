@@ -44,13 +44,8 @@ public static class Shell
                 Engine.RunFrames(a.Count > 1 ? int.Parse(a[1], Inv) : 1);
                 return;
             case "click":
-                if (!TakePath(a, ref i, 0, out go))
+                if (!TakePath(a, ref i, 0, out go) || !Shown(command, go))
                     return;
-                if (!go.activeInHierarchy)
-                {
-                    Console.WriteLine("click: " + Path(go) + " is not shown");
-                    return;
-                }
                 var button = go.GetComponent<Button>();
                 if (button != null)
                     button.onClick.Invoke();
@@ -58,13 +53,8 @@ public static class Shell
                     handler.OnPointerClick(new PointerEventData());
                 return;
             case "send":
-                if (!TakePath(a, ref i, 1, out go))
+                if (!TakePath(a, ref i, 1, out go) || !Shown(command, go))
                     return;
-                if (!go.activeInHierarchy)
-                {
-                    Console.WriteLine("send: " + Path(go) + " is not shown");
-                    return;
-                }
                 Send(go, a[i], i + 1 < a.Count ? string.Join(" ", a.Skip(i + 1)) : null);
                 return;
             case "hit":
@@ -158,6 +148,15 @@ public static class Shell
             level = found.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
         }
         return found;
+    }
+
+    /// <summary>Clicks and messages reach shown objects only; for a hidden one it says so.</summary>
+    static bool Shown(string command, GameObject go)
+    {
+        if (go.activeInHierarchy)
+            return true;
+        Console.WriteLine(command + ": " + Path(go) + " is not shown");
+        return false;
     }
 
     static string Path(GameObject go)
