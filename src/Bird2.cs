@@ -57,7 +57,7 @@ public class Bird2 : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D coll) {
         if (coll.tag == "Active") {
-            _active = true;
+            _active = false;
         }
     }
 

@@ -349,7 +349,7 @@ public class GameData : Singleton<GameData>
 
         CreateCollider(layers[3]["objects"]);
 
-        if (layers.Count >= 4)
+        if (layers.Count >= 5)
         {
             CreateChuiOng(layers[4]["objects"]);
         }

@@ -27,10 +27,12 @@ public class ReadWriteFile
         if (File.Exists(UnityEngine.Application.persistentDataPath + "/" + fileName + defaultExtention))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream Stream = File.Open(UnityEngine.Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open);
-            T data = (T)bf.Deserialize(Stream);
-            Stream.Close();
-            return data;
+            using (FileStream Stream = File.Open(UnityEngine.Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open))
+            {
+                T data = (T)bf.Deserialize(Stream);
+                Stream.Close();
+                return data;
+            }
         }
         else
         {
