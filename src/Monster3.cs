@@ -100,10 +100,10 @@ public class Monster3 : Monster
 			GetComponentInChildren <Animator> ().Play ("Die2");
 			_rigd.velocity = Vector2.zero;
 			CanAttack = false;
-			Singleton<GameController>.Instance.Player.ABCJump();
+			Singleton<GameController>.Instance.Player.StompJump();
 		}
 		else if (IsCicleMove) {
-			Singleton<GameController>.Instance.Player.ABCJump();
+			Singleton<GameController>.Instance.Player.StompJump();
 			IsCicleMove = false;
 			_rigd.velocity = Vector2.zero;
 			GetComponentInChildren <Animator> ().Play ("Die2");
@@ -111,7 +111,7 @@ public class Monster3 : Monster
 		}
 		else
 		{
-			Singleton<GameController>.Instance.Player.ABCJump();
+			Singleton<GameController>.Instance.Player.StompJump();
 			// It rolls away from the player: a player to the right sends it left.
 			if(Singleton<GameController>.Instance.Player.transform.position.x > this.transform.position.x)
 			{

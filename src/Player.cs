@@ -40,7 +40,7 @@ public class Player : MonoBehaviour {
         _rigd.velocity = new Vector2(_rigd.velocity.x, 15);
     }
 
-    public void ABCJump() {
+    public void StompJump() {
         _rigd.velocity = new Vector2(_rigd.velocity.x, 6);
     }
 
@@ -117,7 +117,7 @@ public class Player : MonoBehaviour {
                 return;
             if (fromAbove) {
                 monster.MonsterDie();
-                ABCJump();
+                StompJump();
             }
             else if (!fromBelow && monster.CanAttack) {
                 Hurt();
