@@ -205,20 +205,20 @@ public class GameData : Singleton<GameData>
         }
         else if (Mode == 3)
         {
-            int numpnemduchet = Singleton<GameController>.Instance.CurLevel % 16 + 1;
-            if (numpnemduchet <= 4)
+            int levelInCycle = Singleton<GameController>.Instance.CurLevel % 16 + 1;
+            if (levelInCycle <= 4)
             {
                 background = 0;
             }
-            else if (numpnemduchet <= 8)
+            else if (levelInCycle <= 8)
             {
                 background = 1;
             }
-            else if (numpnemduchet <= 12)
+            else if (levelInCycle <= 12)
             {
                 background = 2;
             }
-            else if (numpnemduchet <= 16)
+            else if (levelInCycle <= 16)
             {
                 background = 3;
             }
@@ -240,36 +240,36 @@ public class GameData : Singleton<GameData>
         }
         else if (Mode == 1)
         {
-            var count = Singleton<GameController>.Instance.CurState + string.Empty + Singleton<GameController>.Instance.CurLevel;
-            if (count.Contains("11") || count.Contains("21") || count.Contains("22") || count.Contains("31") || count.Contains("32") || count.Contains("41") || count.Contains("52") || count.Contains("61") || count.Contains("62") || count.Contains("71") || count.Contains("72") || count.Contains("81") || count.Contains("82") || count.Contains("83") ||
-                count.Contains("51"))
+            var stateLevel = Singleton<GameController>.Instance.CurState + string.Empty + Singleton<GameController>.Instance.CurLevel;
+            if (stateLevel.Contains("11") || stateLevel.Contains("21") || stateLevel.Contains("22") || stateLevel.Contains("31") || stateLevel.Contains("32") || stateLevel.Contains("41") || stateLevel.Contains("52") || stateLevel.Contains("61") || stateLevel.Contains("62") || stateLevel.Contains("71") || stateLevel.Contains("72") || stateLevel.Contains("81") || stateLevel.Contains("82") || stateLevel.Contains("83") ||
+                stateLevel.Contains("51"))
             {
                 tiledMap = 1;
             }
-            else if (count.Contains("12") || count.Contains("42"))
+            else if (stateLevel.Contains("12") || stateLevel.Contains("42"))
             {
                 tiledMap = 2;
             }
-            else if (count.Contains("13") || count.Contains("23") || count.Contains("33") || count.Contains("43") || count.Contains("53") || count.Contains("63") || count.Contains("73"))
+            else if (stateLevel.Contains("13") || stateLevel.Contains("23") || stateLevel.Contains("33") || stateLevel.Contains("43") || stateLevel.Contains("53") || stateLevel.Contains("63") || stateLevel.Contains("73"))
             {
                 tiledMap = 3;
             }
 
-            if (count.Contains("11") || count.Contains("21") || count.Contains("22") || count.Contains("41") || count.Contains("51") || count.Contains("52") || count.Contains("71") || count.Contains("72") || count.Contains("81") || count.Contains("82") ||
-                count.Contains("83"))
+            if (stateLevel.Contains("11") || stateLevel.Contains("21") || stateLevel.Contains("22") || stateLevel.Contains("41") || stateLevel.Contains("51") || stateLevel.Contains("52") || stateLevel.Contains("71") || stateLevel.Contains("72") || stateLevel.Contains("81") || stateLevel.Contains("82") ||
+                stateLevel.Contains("83"))
             {
                 background = 0;
             }
-            else if (count.Contains("31") || count.Contains("12") || count.Contains("32") || count.Contains("42") || count.Contains("61") || count.Contains("62"))
+            else if (stateLevel.Contains("31") || stateLevel.Contains("12") || stateLevel.Contains("32") || stateLevel.Contains("42") || stateLevel.Contains("61") || stateLevel.Contains("62"))
             {
                 background = 1;
             }
-            else if (count.Contains("13") || count.Contains("23") || count.Contains("33") || count.Contains("43") || count.Contains("53") || count.Contains("63") || count.Contains("73"))
+            else if (stateLevel.Contains("13") || stateLevel.Contains("23") || stateLevel.Contains("33") || stateLevel.Contains("43") || stateLevel.Contains("53") || stateLevel.Contains("63") || stateLevel.Contains("73"))
             {
                 background = 2;
             }
 
-            if (count[1].ToString() == "4")
+            if (stateLevel[1].ToString() == "4")
             {
                 tiledMap = 4;
                 background = 3;
@@ -447,15 +447,15 @@ public class GameData : Singleton<GameData>
             _pos.x = c * 0.56f + _center.x;
             var obj = MapTile.Spawn(_pos);
             obj.transform.SetParent(transform);
-            var r2 = obj.GetComponent<SpriteRenderer>();
-            r2.sprite = TilesImg[Convert.ToInt32(id) - 1];
+            var tileRenderer = obj.GetComponent<SpriteRenderer>();
+            tileRenderer.sprite = TilesImg[Convert.ToInt32(id) - 1];
             if (id == "15" || id == "16" || id == "22" || id == "23" || id == "52" || id == "53" || id == "59" || id == "60")
             {
-                r2.sortingOrder = 10;
+                tileRenderer.sortingOrder = 10;
             }
             else
             {
-                r2.sortingOrder = -100;
+                tileRenderer.sortingOrder = -100;
             }
             obj.name = "GroundImg";
         }
