@@ -17,13 +17,13 @@ public class Monster1 : Monster
 	public override void MonsterDie ()
 	{
 		// Score is awarded before base runs, so it is shown even when CanKill blocks the death.
-		Singleton<GameData>.Instance.CreateScoreUp((Vector2)this.transform.position, Singleton<GameData>.Instance.Monster1Score, false);
+		Singleton<GameData>.Instance.CreateScoreUp(this.transform.position, Singleton<GameData>.Instance.Monster1Score, false);
 
 		base.MonsterDie ();
 	}
 	public override void BulletKillMonster ()
 	{
-		Singleton<GameData>.Instance.CreateScoreUp ((Vector2)this.transform.position, Singleton<GameData>.Instance.Monster1Score, false);
+		Singleton<GameData>.Instance.CreateScoreUp (this.transform.position, Singleton<GameData>.Instance.Monster1Score, false);
 
 		base.BulletKillMonster ();
 	}

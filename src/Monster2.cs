@@ -25,7 +25,7 @@ public class Monster2 : Monster
 	{
 		// Only a shot scores for this enemy; MonsterDie is not overridden, so a stomp awards
 		// nothing.
-		Singleton<GameData>.Instance.CreateScoreUp ((Vector2)this.transform.position, Singleton<GameData>.Instance.Monster2Score, false);
+		Singleton<GameData>.Instance.CreateScoreUp (this.transform.position, Singleton<GameData>.Instance.Monster2Score, false);
 		
 		base.BulletKillMonster ();
 	}

@@ -87,7 +87,7 @@ public class Monster3 : Monster
 	public override void BulletKillMonster ()
 	{
 		if (IsLife) {
-			Singleton<GameData>.Instance.CreateScoreUp ((Vector2)this.transform.position, Singleton<GameData>.Instance.Monster3Score, false);
+			Singleton<GameData>.Instance.CreateScoreUp (this.transform.position, Singleton<GameData>.Instance.Monster3Score, false);
 		}
 		base.BulletKillMonster ();
 	}

@@ -11,7 +11,7 @@ public class StoneBreak : MonoBehaviour
     {
         foreach (Transform t in transform)
         {
-            itemsPos.Add((Vector2)t.localPosition);
+            itemsPos.Add(t.localPosition);
         }
         BreakForce.Add(new Vector2(-50, 200));
         BreakForce.Add(new Vector2(50, 200));
@@ -24,7 +24,7 @@ public class StoneBreak : MonoBehaviour
         index = 0;
         foreach (Transform t in transform)
         {
-            t.transform.localPosition =(Vector3) itemsPos[index];
+            t.transform.localPosition = itemsPos[index];
             t.GetComponent<Rigidbody2D>().AddForce(BreakForce[index]);
             index++;
         }
