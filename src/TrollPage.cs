@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class TrollPage : BasePage {
-	public const string MaxOtherPlayed = "maxTrollPlayed";
+	public const string MaxTrollPlayed = "maxTrollPlayed";
 
 	public RectTransform Title;
 	public Transform PannelContain;
@@ -14,7 +14,7 @@ public class TrollPage : BasePage {
 
 	void Start()
 	{
-		int maxPlayed = PlayerPrefs.GetInt (MaxOtherPlayed, 1);
+		int maxPlayed = PlayerPrefs.GetInt (MaxTrollPlayed, 1);
 		for (int i = 0, iMax = PannelContain.childCount; i < iMax; i++) {
 			PannelContain.GetChild (i).GetComponent<TrollItem> ().Init (i + 1, i < maxPlayed);
 		}
@@ -24,8 +24,8 @@ public class TrollPage : BasePage {
 	{
 
 		// Saved max only grows; child level-1 of PannelContain must exist for the level.
-		if (level > PlayerPrefs.GetInt (MaxOtherPlayed, 1)) {
-			PlayerPrefs.SetInt (MaxOtherPlayed, level);
+		if (level > PlayerPrefs.GetInt (MaxTrollPlayed, 1)) {
+			PlayerPrefs.SetInt (MaxTrollPlayed, level);
 			PannelContain.GetChild (level - 1).GetComponent<TrollItem>().Init(level, true);
 		}
 	}
