@@ -30,7 +30,6 @@ public class ReadWriteFile
             using (FileStream Stream = File.Open(UnityEngine.Application.persistentDataPath + "/" + fileName + defaultExtention, FileMode.Open))
             {
                 T data = (T)bf.Deserialize(Stream);
-                Stream.Close();
                 return data;
             }
         }
